@@ -1,0 +1,43 @@
+using UnityEngine;
+/// <summary>
+/// бонус, который увеличивает запас жизни.
+/// </summary>
+public class LifeBonus : MonoBehaviour
+{
+    private float fTime;
+    private float blinkTime;
+    private float blim = 5f;
+    /// <summary>
+    /// This holds the PlayerSpawn, not the Player, despite the field name.
+    /// </summary>
+    private PlayerSpawn PL;
+    private void Awake()
+    {
+        PL = FindObjectOfType<PlayerSpawn>();
+        fTime = 30 + Time.fixedTime;
+    }
+    private void FixedUpdate()
+    {
+        // Vanishes unpicked 30 seconds after Awake.
+        if (fTime < Time.fixedTime)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        if (fTime - Time.fixedTime < blim && Time.fixedTime - blinkTime >= 0.2)
+        {
+            blinkTime = Time.fixedTime;
+            GetComponent<SpriteRenderer>().enabled = !GetComponent<SpriteRenderer>().enabled;
+        }
+    }
+    protected virtual void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.gameObject.tag == "TankP")
+        {
+            PL = FindObjectOfType<PlayerSpawn>();
+            // Each pickup adds one reserved respawn.
+            PL.Lifes++;
+            Destroy(gameObject);
+        }
+    }
+}
