@@ -97,7 +97,7 @@ namespace UnityEngine
         internal static void Wake(GameObject go)
         {
             if (!go.activeSelf || !Objects.Contains(go)) return;
-            foreach (MonoBehaviour s in go.components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour s in go.GetComponents<MonoBehaviour>())
             {
                 if (awake.Add(s)) Invoke(s, "Awake");
             }
@@ -119,7 +119,7 @@ namespace UnityEngine
         static List<GameObject> Live()
         {
             List<GameObject> live = Objects.Where(go => go.activeSelf).ToList();
-            foreach (MonoBehaviour s in live.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour s in live.SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList())
             {
                 if (started.Add(s)) Invoke(s, "Start");
             }
@@ -137,7 +137,7 @@ namespace UnityEngine
         /// </summary>
         static void Touch(List<GameObject> live)
         {
-            List<Collider2D> colliders = live.SelectMany(go => go.components.OfType<Collider2D>()).ToList();
+            List<Collider2D> colliders = live.SelectMany(go => go.GetComponents<Collider2D>()).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -182,13 +182,21 @@ namespace UnityEngine
 
         static void Send(GameObject go, string callback, params object[] args)
         {
-            foreach (MonoBehaviour s in go.components.OfType<MonoBehaviour>().ToList()) Invoke(s, callback, args);
+            foreach (MonoBehaviour s in go.GetComponents<MonoBehaviour>()) Invoke(s, callback, args);
         }
 
         static void Invoke(MonoBehaviour s, string callback, params object[] args)
         {
             MethodInfo method = s.GetType().GetMethod(callback, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            method?.Invoke(s, BindingFlags.DoNotWrapExceptions, null, args, null);
+            try
+            {
+                method?.Invoke(s, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
+            catch (Exception e)
+            {
+                // As in Unity, a callback's exception is logged and the frame goes on.
+                Console.Error.WriteLine($"{s.name}.{callback}: {e}");
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: its objects, components and their lifetime.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -80,7 +81,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         public string tag = "Untagged";
-        public bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
 
         public GameObject(string name)
@@ -110,6 +111,8 @@ namespace UnityEngine
             }
             return default;
         }
+
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
     }
 
     public class Component : Object
