@@ -13,9 +13,10 @@ public class PauseMenu : MonoBehaviour
     public GameObject gameOver;
     private void Awake()
     {
-        // A new scene may open after the victory slow-down or a pause, so the time scale is reset
-        // here.
+        // A new scene may open after the victory slow-down or a pause, so the time scale and the
+        // static pause flag are reset here.
         Time.timeScale = 1f;
+        GameIsPaused = false;
     }
     public void GameObjEvent()
     {
