@@ -78,6 +78,8 @@ namespace UnityEngine
         /// </summary>
         public static void Run(int frames)
         {
+            // A button clicked between frames was clicked in the last one: its scene loads first.
+            if (Next is int next) Load(next);
             for (int i = 0; i < frames && Stopped == null; i++)
             {
                 for (due += Time.timeScale; due >= 1; due--) Step();
