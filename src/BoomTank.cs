@@ -68,10 +68,10 @@ public class BoomTank : Unit
 
     protected virtual void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.tag == "TankP")
+        if (col.gameObject.tag == "TankP" && !explosion)
         {
             // ExplosionTime holds the fuse length until now; adding the current time turns it into
-            // a deadline, so the trigger must fire only once.
+            // a deadline, so only the first entry lights the fuse.
             ExplosionTime += Time.fixedTime;
             BlinkTime = Time.fixedTime;
             explosion = true;

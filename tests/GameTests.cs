@@ -387,7 +387,10 @@ public class GameTests
         Seconds(0.3f);
         Assert.Equal(x, boom.transform.position.x);
         Assert.False(sprite.enabled);
-        Seconds(1.3f);
+        // Leaving the trigger and coming back keeps the lit fuse's deadline.
+        Hold(0.3f, KeyCode.S);
+        Hold(0.3f, KeyCode.W);
+        Seconds(0.7f);
         Assert.True(boom == null);
         Assert.Single(Named("Explose(Clone)"));
         Engine.Run(1);
