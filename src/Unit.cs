@@ -63,11 +63,11 @@ public class Unit : MonoBehaviour
 
         float tempChance = 0;
         // Chances are laid end to end: with 0.2 and 0.3, a roll of 0.1 drops item 0 and 0.4 drops
-        // item 1; a roll landing exactly on a shared edge such as 0.2 drops both. DropChance must
-        // be at least as long as Drops.
+        // item 1; a roll landing exactly on a shared edge such as 0.2 drops only item 1. DropChance
+        // must be at least as long as Drops.
         for (int i = 0; i < Drops.Length; i++)
         {
-            if (random >= tempChance && random <= tempChance + DropChance[i])
+            if (random >= tempChance && random < tempChance + DropChance[i])
             {
                 Instantiate(Drops[i], new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
             }

@@ -324,8 +324,8 @@ public class GameTests
         var tank = Place("CommonTank", 10, 5, 90).GetComponent<CommonTank>();
         tank.Drops = new[] { Scenes.Prefabs["LifeBonus"], Scenes.Prefabs["ScoreBonus"] };
         tank.DropChance = new[] { 0.2f, 0.3f };
-        // Brackets laid end to end, closed at both ends: a roll on the shared edge drops both.
-        foreach (var (roll, drops) in new[] { (10, "LifeBonus(Clone)"), (20, "LifeBonus(Clone) ScoreBonus(Clone)"), (40, "ScoreBonus(Clone)"), (60, "") })
+        // Brackets laid end to end, each closed at its start: a roll on the shared edge drops the later item alone.
+        foreach (var (roll, drops) in new[] { (10, "LifeBonus(Clone)"), (20, "ScoreBonus(Clone)"), (40, "ScoreBonus(Clone)"), (60, "") })
         {
             int before = Engine.Objects.Count;
             Rolls(0, 101, roll);
