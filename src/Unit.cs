@@ -3,8 +3,8 @@ using UnityEngine;
 public class Unit : MonoBehaviour
 {
     protected int lives;
-    protected int Sc;
-    protected float[] num;
+    protected int ball;
+    protected float[] dropChance;
     protected GameObject[] items;
     protected GameObject exp;
     public virtual int Lives
@@ -21,14 +21,14 @@ public class Unit : MonoBehaviour
 
     public virtual float[] DropChance
     {
-        get { return num; }
-        set { num = value; }
+        get { return dropChance; }
+        set { dropChance = value; }
     }
 
     public virtual int Ball
     {
-        get { return Sc; }
-        set { Sc = value; }
+        get { return ball; }
+        set { ball = value; }
     }
     public virtual GameObject Explosion
     {
