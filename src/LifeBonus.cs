@@ -7,13 +7,10 @@ public class LifeBonus : MonoBehaviour
     private float fTime;
     private float blinkTime;
     private float blim = 5f;
-    /// <summary>
-    /// This holds the PlayerSpawn, not the Player, despite the field name.
-    /// </summary>
-    private PlayerSpawn PL;
+    private PlayerSpawn PS;
     private void Awake()
     {
-        PL = FindObjectOfType<PlayerSpawn>();
+        PS = FindObjectOfType<PlayerSpawn>();
         fTime = 30 + Time.fixedTime;
     }
     private void FixedUpdate()
@@ -34,9 +31,9 @@ public class LifeBonus : MonoBehaviour
     {
         if (col.gameObject.tag == "TankP")
         {
-            PL = FindObjectOfType<PlayerSpawn>();
+            PS = FindObjectOfType<PlayerSpawn>();
             // Each pickup adds one reserved respawn.
-            PL.Lifes++;
+            PS.Lifes++;
             Destroy(gameObject);
         }
     }
