@@ -9,7 +9,7 @@ public class FastTank : Unit
     /// <summary>
     /// Counts shots in the current burst; 3 means the burst is over and the long wait starts.
     /// </summary>
-    private int STime;
+    private int shotCount;
     private float speed = 2f;
     public int HP;
     public int quality;
@@ -59,7 +59,7 @@ public class FastTank : Unit
         {
             // Shots 0 to 2 fire at 0.4 second gaps; the fourth tick fires nothing, resets and
             // waits FireRate, giving a cycle of 0.8 + FireRate seconds.
-            if (STime != 3)
+            if (shotCount != 3)
             {
                 // The bullet starts 0.5 units ahead along the current heading.
                 if (transform.eulerAngles.z == 0)
@@ -89,12 +89,12 @@ public class FastTank : Unit
                     temp.Direction = temp.transform.up;
                 }
                 // The count goes up even if no heading matched and nothing was fired.
-                STime++;
+                shotCount++;
                 fTime = Time.fixedTime + 0.4f;
             }
             else
             {
-                STime = 0;
+                shotCount = 0;
                 fTime = Time.fixedTime + FireRate;
             }
         }
