@@ -33,7 +33,7 @@ public class EnemySpawns : MonoBehaviour
                     Chance = 0;
                     // Tanks is laid out as type-major groups of N colours, so ChanceColor must be
                     // as long as Tanks.
-                    int N = (int)Tanks.Length / ChanceType.Length;
+                    int N = Tanks.Length / ChanceType.Length;
                     for(int j = 0; j < N; j++)
                     {
                         // With N 2 and colour chances 0.7 and 0.3, a roll of 0.85 skips entry 0

@@ -32,7 +32,7 @@ public class ScoreBonus : MonoBehaviour
         {
             // The static score is written to prefs every fixed step by scoreUpdate, so the bonus
             // carries across scenes.
-            scoreUpdate.score += 2000; ;
+            scoreUpdate.score += 2000;
             Destroy(gameObject); 
         }
     }
