@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the game (shared/jobs.md), then the rules they rest on. Each starts a fresh run in
+/// One test for each thing the game does, then the rules those rest on. Each starts a fresh run in
 /// the menu scene, built by example/ as the start builds it.
 /// </summary>
 public class GameTests
